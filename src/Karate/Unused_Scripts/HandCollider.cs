@@ -1,0 +1,124 @@
+using UnityEngine;
+
+public class HandCollider : MonoBehaviour
+{
+    public bool enemy;
+    public bool leg;
+    CharacterControl _instance;
+    public EnemyCharacter _enemyChar;
+    bool gotHit;
+    public static bool specialHit;
+    void Start()
+    {
+        if (!enemy)
+        {
+            _instance = transform.GetComponentInParent<CharacterControl>();
+        }
+        else
+        {
+            _enemyChar = transform.GetComponentInParent<EnemyCharacter>();
+        }
+    }
+    private void OnTriggerEnter(Collider _obj)
+    {
+        if (!StaticVariables.multiPlayerGame)
+        {
+
+            if (!enemy)
+            {
+                if (_obj.tag != gameObject.transform.root.tag)
+                {
+                    if (_obj.tag == "Enemy")
+                    {
+                        Vector3 pos = transform.position;
+                        if (!leg)
+                        {
+                            pos.z = CharacterControl._instance.transform.position.z - 0.5f;
+                            AudioManager._instance._camAudio.PlayOneShot(AudioManager._instance.Hit1);
+                            AudioManager._instance._camAudio.PlayOneShot(AudioManager._instance.enemyReaction1);
+                        }
+                        else
+                        {
+                            if (CharacterControl._instance.transform.rotation.y < 0f)
+                            {
+                                pos.x = CharacterControl._instance.transform.position.x - 1f;
+                            }
+                            else
+                            {
+                                pos.x = CharacterControl._instance.transform.position.x + 1f;
+                            }
+                            pos.z = CharacterControl._instance.transform.position.z - 0.5f;
+                            AudioManager._instance._camAudio.PlayOneShot(AudioManager._instance.kick1);
+                            AudioManager._instance._camAudio.PlayOneShot(AudioManager._instance.enemyReaction2);
+
+                        }
+
+
+                        if (!specialHit)
+                        {
+                            GameObject hit = Instantiate(GameManager._instance._hitParticle1, pos, Quaternion.identity) as GameObject;
+                        }
+                        else
+                        {
+                            GameObject hit = Instantiate(GameManager._instance._specialHitEffect, pos, Quaternion.identity) as GameObject;
+                            specialHit = false;
+                        }
+                        GameObject scorePoints = Instantiate(GameManager._instance.scorePopUpeffect, pos, Quaternion.identity) as GameObject;
+                        GameManager._instance.currentHits++;
+                        GameManager._instance.IncreaseScore(leg);
+
+                        _obj.GetComponent<EnemyCharacter>().GotHit(_instance.selectedKick, _instance.damage);
+                    }
+                }
+            }
+            else
+            {
+                if (gotHit == false)
+                {
+                    if (_obj.tag != gameObject.transform.root.tag)
+                    {
+
+
+                        if (_obj.tag == "Block")
+                        {
+                            gotHit = true;
+                            Invoke("After", 0.8f);
+                            GameObject hit = Instantiate(GameManager._instance._hitParticle1, transform.position, Quaternion.identity) as GameObject;
+
+                        }
+
+                        if (_obj.tag == "Player")
+                        {
+                            AudioManager._instance._camAudio.PlayOneShot(AudioManager._instance.gotHit);
+                            gotHit = true;
+                            Invoke("After", 0.8f);
+                            GameObject hit = Instantiate(GameManager._instance._hitParticle, transform.position, Quaternion.identity) as GameObject;
+                            _enemyChar.GiveHit();
+                        }
+                    }
+                }
+            }
+        }
+        else //if in mult player, play custom logic 
+        {
+            if (_obj.transform != transform.root.transform)
+            {
+                if (_obj.name.Contains("Player"))
+                {
+                    _instance.GotHitMultiPlayer(true);
+                }
+                else
+                {
+                    _instance.GotHitMultiPlayer(false);
+                }
+            }
+
+
+        }
+    }
+
+    void After()
+    {
+        gotHit = false;
+    }
+}

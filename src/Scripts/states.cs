@@ -1,0 +1,15 @@
+using UnityEngine;
+public enum enemycharacterState
+{
+    idle,
+    run,
+    hitting,
+    readytoHitPlayer,
+    movingBack,
+}
+public enum playercharacterState
+{
+    playing=0,
+    dead=1,
+    waiting=2,
+}
