@@ -142,7 +142,7 @@ public class MenuManager : MonoBehaviour
         }
         else
         {
-
+            StartCoroutine(OffRun());
         }
         #region MusicCheck
         if (StaticVariables.soundVal)
@@ -249,7 +249,18 @@ public class MenuManager : MonoBehaviour
             Invoke("AfterTheme3", 2);
         }
     }
-
+    void AfterTheme1()
+    {
+        theme2LockText.transform.localScale = Vector3.zero;
+    }
+    void AfterTheme2()
+    {
+        theme3LockText.transform.localScale = Vector3.zero;
+    }
+    void AfterTheme3()
+    {
+        theme4LockText.transform.localScale = Vector3.zero;
+    }
 
     public void OnTheme(int number)
     {

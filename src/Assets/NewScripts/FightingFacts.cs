@@ -40,6 +40,7 @@ public class FightingFacts : MonoBehaviour
 		ShareReward = Rewards [Random.Range (0, Rewards.Length - 1)];
 		RewarsText.text = "Share and Get        " + ShareReward + "!";
 		RewardCollectText.text = "Collect the Reward of\n" + ShareReward;
+		MyFact.text = Facts [Random.Range (0, Facts.Length)];
 	}
 
 	//--------Releases Here

@@ -16,7 +16,7 @@ public static class StaticVariables
     public static string unlockedStars; // unlocked Stars
     public static string unlockedGloues;
     public static string unlockedStrength; // unlocked superPowers in level
-    public static string unlockedtattoos;
+    public static string unlockedtattoos = "00000";
     public static string unlockedJackets;
     public static int currentPower; // selected superpower 0,1,2,3,4
     public static string tutoShown; // tutoshown done

@@ -28,6 +28,7 @@ public class TimerScript : MonoBehaviour
 
         min = Mathf.CeilToInt(TimerTimeInSec) / 60; //Divide by 60 to get the minutes.
         sec = Mathf.CeilToInt(TimerTimeInSec) % 60; //Use the euclidean division for the seconds.
+        Text_Time.text = min + ":" + sec.ToString("00");
     }
 
 
