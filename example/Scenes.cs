@@ -98,7 +98,7 @@ public static class Scenes
         menu.AddComponent<UnlockSetter>();
         MenuUnlockElementCheck check = menu.AddComponent<MenuUnlockElementCheck>();
         check.levels = Enumerable.Range(0, 20)
-            .Select(i => new levelsData { target = i % 5 + 2, hits = 10 + 2 * i, reward = 100 + 20 * i, time = 60 + 5 * i }).ToArray();
+            .Select(i => new levelsData { target = 2 + i % 5 / 2, hits = 10 + 2 * i, reward = 100 + 20 * i, time = 60 + 5 * i }).ToArray();
         check.strengthCosts = new[] { 100, 200, 400, 600, 800 };
         MenuManager mm = menu.AddComponent<MenuManager>();
         mm.menuPage = Page("MenuPage", canvas, Pages.Menu).gameObject;
@@ -140,7 +140,8 @@ public static class Scenes
         title.effect = MoveUiBaseCanvas.EffectType.left;
         title.time = 0.5f;
         ButtonMovement play = Ui<ButtonMovement>("PlayButton", mm.menuPage);
-        play.xDir = true;
+        ((RectTransform)play.transform).pivot = new Vector2(1, 0.5f);
+        play.xDir = play.fromLeft = true;
         play.time = 0.5f;
     }
 
@@ -162,6 +163,7 @@ public static class Scenes
         Fill(ui, ui.levelComplete.gameObject, "levelCompleteStars", "levlCompTarget", "levlCompTime", "levelCompHits", "levelCompreward", "totalScoreVal");
         Fill(ui, ui.playAreaUi);
         foreach (GameObject text in ui.levelsStartText) text.SetActive(false);
+        foreach (Image tip in ui._allImages) tip.enabled = false;
         ui.pauseUi.SetActive(false);
         ui.exitUi.SetActive(false);
         ui.storyUi.SetActive(false);
@@ -260,16 +262,16 @@ public static class Scenes
         return c;
     }
 
-    // Level k: k + 2 enemies, from the right and the left in turn.
+    // Level k: 2 + k / 2 enemies, from the right and the left in turn.
     static GameObject Layout(int k)
     {
         GameObject layout = Obj("Level" + (k + 1));
-        for (int j = 0; j < k + 2; j++)
+        for (int j = 0; j < 2 + k / 2; j++)
         {
             EnemyCreator creator = Obj("EnemyCreator" + (j + 1), layout).AddComponent<EnemyCreator>();
             creator._type = (enemyType)((k + j) % 7);
             creator.fromRight = j % 2 == 0;
-            creator.hitPower = 10 + 2 * k;
+            creator.hitPower = 5 + k;
             creator.canGoBackFor = 1;
             creator.waitTime = 1;
         }
