@@ -108,11 +108,13 @@ public class EnemyManager : MonoBehaviour {
 		Vector3 pos = CharacterControl._instance.transform.position;
 		int selectedInt = (int)_type;
 		int dis=Random.Range (5, 8);
+		GameObject _ob;
 		if (fromRight) {
-			Instantiate (_enemisPrefab [selectedInt], pos + new Vector3 (dis, -0.15f, 0), Quaternion.identity);
+			_ob = Instantiate (_enemisPrefab [selectedInt], pos + new Vector3 (dis, -0.15f, 0), Quaternion.identity);
 		} else {
-			Instantiate (_enemisPrefab [selectedInt], pos - new Vector3 (dis, 0.15f, 0), Quaternion.identity);
+			_ob = Instantiate (_enemisPrefab [selectedInt], pos - new Vector3 (dis, 0.15f, 0), Quaternion.identity);
 		}
+		_ob.GetComponent<EnemyCharacter> ().player = CharacterControl._instance.transform;
 		Invoke ("After", 1);
 	}
 }
