@@ -43,8 +43,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public override string ToString() => name;
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -95,7 +93,6 @@ namespace UnityEngine
             return default;
         }
 
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
