@@ -249,6 +249,7 @@ public class MenuManager : MonoBehaviour
             Invoke("AfterTheme3", 2);
         }
     }
+
     void AfterTheme1()
     {
         theme2LockText.transform.localScale = Vector3.zero;
