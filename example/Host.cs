@@ -90,6 +90,7 @@ public static class Host
         Engine.Frame();
     }
 
+    /// <summary>Prints the active texts, images, buttons and sliders, the open pages and popups, the music and the volume, then the PlayerPrefs.</summary>
     public static void Show()
     {
         foreach (GameObject go in Engine.objects.Where(g => g.activeInHierarchy))
@@ -100,6 +101,11 @@ public static class Host
                     : c is TextMesh m ? "\"" + m.text + "\"" : null;
                 if (shown != null) Console.WriteLine(go.name + ": " + shown);
             }
+        string[] popups = { "exitPopUp", "WelcomeBonus", "SharePanel", "RewardObj", "SkipLevelPopUp", "GameOverPopUp" };
+        foreach (GameObject go in Engine.objects.Where(g => g.activeInHierarchy && (g.GetComponent<ForMenuAnimations>() != null || popups.Contains(g.name))))
+            Console.WriteLine("open " + go.name);
+        if (AudioManager._instance != null && AudioManager._instance._bgAudio.clip != null) Console.WriteLine("music " + AudioManager._instance._bgAudio.clip.name);
+        Console.WriteLine("volume " + AudioListener.volume);
         foreach (var pref in PlayerPrefs.all) Console.WriteLine("PlayerPrefs " + pref.Key + " = " + pref.Value);
     }
 }

@@ -6,6 +6,7 @@ public static class Program
     public static void Main()
     {
         Scenes.Register();
+        Scenes.Timer();
         Console.WriteLine(Host.Help);
         Host.Scene("Loading");
         string line;

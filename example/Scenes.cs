@@ -78,11 +78,20 @@ public static class Scenes
         return null;
     }
 
-    static void Audio()
+    static AudioManager Audio()
     {
         AudioManager audio = Obj("AudioManager").AddComponent<AudioManager>();
         audio._camAudio = audio.gameObject.AddComponent<AudioSource>();
+        audio._bgAudio = audio.gameObject.AddComponent<AudioSource>();
         Fill(audio, null);
+        return audio;
+    }
+
+    /// <summary>The play timer, made once at the start as a first scene would: it keeps itself across scene loads.</summary>
+    public static void Timer()
+    {
+        TimerScript timer = Obj("Timer").AddComponent<TimerScript>();
+        Fill(timer, timer.gameObject);
     }
 
     static void Loading()
@@ -124,15 +133,14 @@ public static class Scenes
         mm.CreditText.color = new Color(1, 1, 1, 0);
         Fill(mm, mm.upgradePage, "upgradeFill", "upgradeElements", "upgradeCost", "equipText", "upgradeBtn", "equipBtn", "Btn_Buy");
         Fill(mm, canvas);
-        Audio();
+        AudioManager audio = Audio();
+        audio.ChangeSound(audio.MenuBg); // the Menu scene's music plays on load
 
         WelcomeBonus welcome = Ui<WelcomeBonus>("WelcomeBonus", canvas);
         welcome.WelcomeObj = welcome.gameObject;
         FightingFacts facts = Ui<FightingFacts>("SharePanel", canvas);
         Fill(facts, facts.gameObject);
         facts.RewardObj.SetActive(false);
-        TimerScript timer = Obj("Timer").AddComponent<TimerScript>();
-        Fill(timer, timer.gameObject);
         Obj("MenuCharacter", Obj("MenuStage", null, 0, 0, 10)).AddComponent<MenuCharacter>();
         SetValue slider = Ui<SetValue>("Slider", canvas);
         slider.TargetObj = Ui("SliderHandle", slider.gameObject);
@@ -262,11 +270,12 @@ public static class Scenes
         return c;
     }
 
-    // Level k: 2 + k / 2 enemies, from the right and the left in turn.
+    // Level k: 3 + k / 2 enemies, from the right and the left in turn. LevelsManager.After leaves out the last creator
+    // and those of the fighter's own type; the first two differ in type, so one of them always stays.
     static GameObject Layout(int k)
     {
         GameObject layout = Obj("Level" + (k + 1));
-        for (int j = 0; j < 2 + k / 2; j++)
+        for (int j = 0; j < 3 + k / 2; j++)
         {
             EnemyCreator creator = Obj("EnemyCreator" + (j + 1), layout).AddComponent<EnemyCreator>();
             creator._type = (enemyType)((k + j) % 7);

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,16 +12,27 @@ public class FightTests : GameTest
     [Fact]
     public void Job17_LevelSetsUpTheChosenFighterAndLayout()
     {
-        Fight(unlocked: 3, player: 3);
-        Assert.True(Active("Player3"));
+        Fight(unlocked: 2, player: 2);
+        Assert.True(Active("Player2"));
         Assert.False(Active("Player0"));
-        Assert.True(Active("Level3"));
+        Assert.True(Active("Level2"));
         Assert.False(Active("Level1"));
         Assert.NotEmpty(EnemyManager._instance._enemies);
-        Assert.DoesNotContain(EnemyManager._instance._enemies, e => e._type == enemyType._enemy3);
-        Assert.Equal(40, CharacterControl._instance.transform.position.x, 3);
+        Assert.DoesNotContain(EnemyManager._instance._enemies, e => e._type == enemyType._enemy2);
+        Assert.Equal(20, CharacterControl._instance.transform.position.x, 3);
         Assert.Equal(-10, CameraEffect._instance.transform.position.z, 3);
         Assert.False(Active("TutoRilal"));
+    }
+
+    [Fact]
+    public void Job17_TutorialOnALaterLevelUsesThatLevelsLayout()
+    {
+        StringWriter errors = new StringWriter();
+        Console.SetError(errors);
+        Fight(unlocked: 6, tutorialDone: false);
+        Assert.Equal("", errors.ToString());
+        Assert.True(Active("Level1"));
+        Assert.Equal("Tap On Screen Right To Hit", Text("textTuto"));
     }
 
     [Fact]
@@ -28,19 +40,19 @@ public class FightTests : GameTest
     {
         Fight(unlocked: 5);
         EnemyManager manager = EnemyManager._instance;
-        Assert.Equal(4, manager._enemies.Count);
-        Assert.Equal(4, Game.currentTargetCount);
+        Assert.Equal(5, manager._enemies.Count);
+        Assert.Equal(5, Game.currentTargetCount);
         EnemyCharacter first = manager.selectedEnemy;
         first.GotHit(kicks.LegMiddle1, 200);
         Do("frames 12");
         Assert.DoesNotContain(first, manager._enemies);
         Assert.Contains(manager.selectedEnemy, manager._enemies);
-        Assert.Equal(3, Game.currentTargetCount);
+        Assert.Equal(4, Game.currentTargetCount);
         manager.SetNextTuto();
         Assert.True(manager.selectedEnemy.fromLeft);
         manager.CreateEnemy(enemyType._enemy7, true);
         Do("frames 25");
-        Assert.Equal(4, manager._enemies.Count);
+        Assert.Equal(5, manager._enemies.Count);
         foreach (EnemyCharacter enemy in manager._enemies.ToList()) enemy.GotHit(kicks.LegMiddle1, 200);
         Do("frames 12");
         Assert.Null(manager.selectedEnemy);
@@ -164,7 +176,7 @@ public class FightTests : GameTest
             Assert.Equal(stars[i], UiManager.mee.stars.Count(s => s.enabled));
         }
         Assert.Equal("9", Text("hits"));
-        Assert.Equal("2", Text("target"));
+        Assert.Equal("3", Text("target"));
     }
 
     [Fact]
@@ -242,7 +254,8 @@ public class FightTests : GameTest
     [Fact]
     public void Job27_TutorialStepsMoveOnOnlyByTheMatchingInput()
     {
-        Fight(tutorialDone: false);
+        Fight(tutorialDone: false, frames: 20);
+        Do("touch 1100 400", "frames 90");
         Assert.Equal("Tap On Screen Right To Hit", Text("textTuto"));
         Do("touch 100 400", "frames 25");
         Assert.Equal("Tap On Screen Right To Hit", Text("textTuto"));
@@ -281,7 +294,8 @@ public class FightTests : GameTest
     public void Job29_MusicFollowsThePages()
     {
         Start();
-        AudioSource Music() => AudioManager._instance.gameObject.GetComponents<AudioSource>()[1];
+        AudioSource Music() => AudioManager._instance._bgAudio;
+        Assert.Same(AudioManager._instance.MenuBg, Music().clip);
         Do("call MenuManager OnPlayClick", "call MenuManager OnTheme 0");
         Assert.Same(AudioManager._instance.SelectionBg, Music().clip);
         Assert.True(Music().loop);

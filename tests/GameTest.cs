@@ -23,6 +23,7 @@ public abstract class GameTest
         Engine.Reset();
         foreach (var (field, value) in statics) field.SetValue(null, value);
         Scenes.Register();
+        Scenes.Timer();
     }
 
     protected static void Do(params string[] commands)
@@ -31,23 +32,23 @@ public abstract class GameTest
     }
 
     /// <summary>Progress saved by an earlier play, then the game started: Loading, the menu and its intro.</summary>
-    protected static void Start(int unlocked = 1, int coins = 0, bool tutorialDone = true, int player = 0)
+    protected static void Start(int unlocked = 1, int coins = 0, bool tutorialDone = true)
     {
         PlayerPrefs.SetString("unlockedStars", new string('0', 20));
         PlayerPrefs.SetInt("unlockedLevls", unlocked);
         PlayerPrefs.SetString("unlockedStrength", "00000");
         PlayerPrefs.SetInt("totalScore", coins);
         PlayerPrefs.SetString("tutoComplete", tutorialDone ? "true" : "false");
-        PlayerPrefs.SetInt("CurrentPlayer", player);
         Do("scene Loading", "frames 30");
     }
 
-    /// <summary>The last open level played from the menu's buttons, and 5.5 s of it: the first enemy in reach.</summary>
-    protected static void Fight(int unlocked = 1, int coins = 0, bool tutorialDone = true, int player = 0)
+    /// <summary>The last open level played by the chosen fighter from the menu's buttons, and 5.5 s of it: the first enemy in reach.</summary>
+    protected static void Fight(int unlocked = 1, int coins = 0, bool tutorialDone = true, int player = 0, int frames = 110)
     {
-        Start(unlocked, coins, tutorialDone, player);
-        Do("call MenuManager OnPlayClick", "call MenuManager OnTheme " + (unlocked - 1) / 5, "call MenuManager GamePlayButtonClick", "frames 6");
-        Do("frames 110");
+        Start(unlocked, coins, tutorialDone);
+        Do("call MenuManager OnPlayClick", "call MenuManager OnTheme " + (unlocked - 1) / 5, "call MenuManager OnPlayer " + player,
+            "call MenuManager GOTOLEVELselect", "call MenuManager GamePlayButtonClick", "frames 6");
+        Do("frames " + frames);
     }
 
     protected static void KickSelected(bool leg = false)

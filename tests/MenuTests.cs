@@ -67,9 +67,13 @@ public class MenuTests : GameTest
         Assert.False(Active("SettingsPage"));
         Do("call MenuManager OnUpgradePageClick", "call UpgradePage PlayAnimations false", "call MenuManager OnBackButton");
         Assert.False(Active("UpgradePage"));
+        Do("call MenuManager OnStoreClick", "call StorePage PlayAnimations false", "call MenuManager OnBackButton");
+        Assert.False(Active("StorePage"));
+        Assert.True(Active("MenuPage"));
+        Assert.False(Active("exitPopUp"));
         Do("call MenuPage PlayAnimations false", "call MenuManager OnBackButton");
         Assert.True(Active("exitPopUp"));
-        Do("call StorePage PlayAnimations true");
+        Do("call StorePage SetActive true", "call StorePage PlayAnimations true");
         Assert.False(Active("StorePage"));
     }
 
@@ -94,6 +98,7 @@ public class MenuTests : GameTest
         Start(unlocked: 6);
         Do("call MenuManager OnPlayClick", "call MenuManager OnTheme 2");
         Assert.False(Active("LevelSelectionPage"));
+        Assert.Equal(-700, Menu.scrollVal.transform.localPosition.x);
         Do("call MenuManager PrevThemeClicked", "call MenuManager OnThemeLockClick", "frames 12");
         Assert.Equal(1, Menu.theme3LockText.transform.localScale.x, 3);
         Assert.Equal(-1400, Menu.scrollVal.transform.localPosition.x, 3);
@@ -127,10 +132,11 @@ public class MenuTests : GameTest
         Assert.Equal("2", Text("levelNo"));
         Assert.Equal(new[] { true, false, false }, Menu.stars.Select(s => s.enabled));
         Assert.True(Menu.playFromLevelSel.interactable);
-        Menu.indexplayer = 3;
-        Do("call MenuManager GOTOLEVELselect");
+        Do("call MenuManager OnPlayer 3", "call MenuManager GOTOLEVELselect");
         Assert.Equal(3, PlayerPrefs.GetInt("CurrentPlayer"));
         Assert.Equal(2, StaticVariables.selectedLevel);
+        Assert.Equal("3", Text("levelNo"));
+        Assert.Equal(new[] { "3", "70", "14", "140" }, Menu._levelInfoTexts.Select(t => t.text));
     }
 
     [Fact]
@@ -247,6 +253,9 @@ public class MenuTests : GameTest
         Do("call MenuManager GamePlayButtonClick", "frames 6");
         Assert.True(Active("Timer"));
         Assert.True(TimerScript.myScript.TimerTimeInSec > 125.25f);
+        Do("call Buttons LevelCompleteNext", "frames 8");
+        Assert.True(Active("LevelSelectionPage"));
+        Assert.Single(Engine.objects, g => g.name == "Text_Time");
     }
 
     [Fact]

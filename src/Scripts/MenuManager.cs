@@ -295,6 +295,10 @@ public class MenuManager : MonoBehaviour
     {
 
     }
+    public void OnPlayer(int number)
+    {
+        indexplayer = number;
+    }
     public void GOTOLEVELselect()
     {
         if (!gotoLevelSelction)
@@ -319,6 +323,7 @@ public class MenuManager : MonoBehaviour
         {
             gotoLevelSelction = false;
         }
+        SetLevelDetails(StaticVariables.selectedLevel);
         _currentPage = Pages.LevlSelection;
 
         levelSelPage.gameObject.SetActive(true);
@@ -385,6 +390,7 @@ public class MenuManager : MonoBehaviour
         menuPage.gameObject.SetActive(false);
         themeSelctionPage.gameObject.SetActive(true);
         lastVal = -displayingTheme * 700;
+        scrollVal.GetComponent<RectTransform>().anchoredPosition = new Vector2(lastVal, 0);
         if (displayingTheme < 0)
         {
             displayingTheme = 0;

@@ -4,7 +4,7 @@ public class AudioManager : MonoBehaviour {
 
 	public static AudioManager _instance;
 	public AudioSource _camAudio;//one-shots
-	private AudioSource _bgAudio;//looping music
+	public AudioSource _bgAudio;//looping music
 
 	public AudioClip MenuBg, SelectionBg, playArea;
 	public AudioClip Hit1, kick1, enemyReaction1, enemyReaction2, flipHit;
@@ -26,9 +26,6 @@ public class AudioManager : MonoBehaviour {
 
 	public void ChangeSound(AudioClip clip)
 	{
-		if (_bgAudio == null) {
-			_bgAudio = gameObject.AddComponent<AudioSource> ();
-		}
 		_bgAudio.clip = clip;
 		_bgAudio.loop = true;
 		_bgAudio.Play ();

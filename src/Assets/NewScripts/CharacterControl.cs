@@ -74,7 +74,8 @@ public class CharacterControl : MonoBehaviour {
 		SetColliders (leg ? legCollider : handCollider);
 
 		TutorialManager tuto = GameManager._instance._tutoManager;
-		if (StaticVariables.tutoShown == "false" && tuto != null && !TutorialManager.tutoDone && TutoDirection (s, up) == tuto._direction) {
+		bool stepShowing = tuto != null && !TutorialManager.tutoDone && tuto.textTuto.text != string.Empty;
+		if (StaticVariables.tutoShown == "false" && stepShowing && TutoDirection (s, up) == tuto._direction) {
 			tuto.ClearTextAndImage ();
 		}
 	}

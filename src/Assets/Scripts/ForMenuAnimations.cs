@@ -83,6 +83,7 @@ public class ForMenuAnimations : MonoBehaviour {
 
 	private void OnStorePageCall()
 	{
+		MenuManager._instance._currentPage = Pages.Store;
 	}
 	
 	private void OnStorePageReverse()

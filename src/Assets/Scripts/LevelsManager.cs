@@ -49,7 +49,7 @@ public class LevelsManager : MonoBehaviour
 
 		if(StaticVariables.tutoShown == "false")
 		{
-            c = StaticVariables.selectedLevel;
+            c = StaticVariables.selectedLevel % 5;
             levls[c].SetActive(true);
 		}
 		if(StaticVariables.tutoShown == "false")
