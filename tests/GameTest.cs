@@ -42,7 +42,7 @@ public abstract class GameTest
         Do("scene Loading", "frames 30");
     }
 
-    /// <summary>The last open level played by the chosen fighter from the menu's buttons, and 5.5 s of it: the first enemy in reach.</summary>
+    /// <summary>The last open level played by the chosen fighter from the menu's buttons, and 110 frames (5.5 s) of it by default: the first enemy in reach.</summary>
     protected static void Fight(int unlocked = 1, int coins = 0, bool tutorialDone = true, int player = 0, int frames = 110)
     {
         Start(unlocked, coins, tutorialDone);
