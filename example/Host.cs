@@ -74,7 +74,11 @@ public static class Host
     {
         Vector2 from = new Vector2(p[0], p[1]), to = p.Length == 4 ? new Vector2(p[2], p[3]) : from;
         Finger(TouchPhase.Began, from);
-        if (p.Length == 4) Finger(TouchPhase.Moved, to);
+        if (p.Length == 4)
+        {
+            Finger(TouchPhase.Moved, new Vector2((p[0] + p[2]) / 2, (p[1] + p[3]) / 2));
+            Finger(TouchPhase.Moved, to);
+        }
         Finger(TouchPhase.Ended, to);
     }
 

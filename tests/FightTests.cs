@@ -104,7 +104,9 @@ public class FightTests : GameTest
             Assert.Equal(right, fighter.transform.rotation.y > 0);
         }
         Assert.False(fighter.upAlso);
+        int kicksBefore = fighter._self.triggers.Count;
         Do("call SwipeInput SetActive false", "call SwipeInput2 SetActive true", "touch 700 400 300 400");
+        Assert.Equal(kicksBefore + 1, fighter._self.triggers.Count);
         Assert.Equal(kicks.LegMiddle1, fighter.selectedKick);
         Assert.True(fighter.transform.rotation.y < 0);
         Do("touch 700 600 700 200");

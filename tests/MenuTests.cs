@@ -43,8 +43,9 @@ public class MenuTests : GameTest
             ("OnSettingsClick", "SettingsPage", null), ("OnSettingsHomeClick", "MenuPage", "SettingsPage"),
             ("OnStoreClick", "StorePage", "UpgradePage"), ("CloseShop", "UpgradePage", "StorePage"),
             ("OnStoreHomeClick", "MenuPage", "StorePage"), ("OnUpgradePageClick", "UpgradePage", "LevelSelectionPage"),
-            ("OnStoreBack", "LevelSelectionPage", "UpgradePage"), ("OnUpgradeBackclick", null, "LevelSelectionPage"),
-            ("OnUpgradePageHomeClick", "MenuPage", "UpgradePage"), ("OnPlayClick", "ThemeSelectionPage", "MenuPage"),
+            ("OnStoreBack", "LevelSelectionPage", "UpgradePage"), ("OnUpgradePageClick", "UpgradePage", "LevelSelectionPage"),
+            ("OnUpgradeBackclick", "LevelSelectionPage", "UpgradePage"), ("OnUpgradePageHomeClick", "MenuPage", "UpgradePage"),
+            ("OnPlayClick", "ThemeSelectionPage", "MenuPage"),
             ("OnThemeBack", "MenuPage", "ThemeSelectionPage"), ("playerback", "ThemeSelectionPage", null),
             ("OnTheme 1", "LevelSelectionPage", "ThemeSelectionPage"), ("LevelSelBackClick", "ThemeSelectionPage", "LevelSelectionPage"),
             ("OnTheme 1", "LevelSelectionPage", null), ("LevelSelHomeClick", "MenuPage", "LevelSelectionPage"),
@@ -72,6 +73,10 @@ public class MenuTests : GameTest
         Assert.True(Active("MenuPage"));
         Assert.False(Active("exitPopUp"));
         Do("call MenuPage PlayAnimations false", "call MenuManager OnBackButton");
+        Assert.True(Active("exitPopUp"));
+        Do("call exitPopUp SetActive false", "call MenuManager OnPlayClick", "call MenuManager OnTheme 0", "call MenuManager GOTOLEVELselect");
+        Do("call MenuManager LevelSelHomeClick", "call MenuManager OnBackButton");
+        Assert.False(Active("ThemeSelectionPage"));
         Assert.True(Active("exitPopUp"));
         Do("call StorePage SetActive true", "call StorePage PlayAnimations true");
         Assert.False(Active("StorePage"));
@@ -114,6 +119,8 @@ public class MenuTests : GameTest
         Assert.Equal(1, StaticVariables.selectedThemeNumber);
         Assert.Equal("6", Text("levelNo"));
         Assert.Equal(Pages.CharacterSelection, Menu._currentPage);
+        Do("call MenuManager LevelSelBackClick", "call MenuManager OnTheme 0", "call MenuManager GamePlayButtonClick", "frames 6");
+        Assert.Equal(4, StaticVariables.selectedLevel);
     }
 
     [Fact]

@@ -406,6 +406,7 @@ public class MenuManager : MonoBehaviour
     {
         levelSelPage.gameObject.SetActive(false);
         menuPage.gameObject.SetActive(true);
+        _currentPage = Pages.Menu;
     }
     public void NextThemeClicked()
     {
@@ -450,7 +451,7 @@ public class MenuManager : MonoBehaviour
     public void OnUpgradeBackclick()
     {
         upgradePage.gameObject.SetActive(false);
-        levelSelPage.gameObject.SetActive(false);
+        levelSelPage.gameObject.SetActive(true);
     }
     public void OnUpgradePageStoreClick()
     {
@@ -535,6 +536,10 @@ public class MenuManager : MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
             stars[i].enabled = false;
+        }
+        if (StaticVariables.selectedLevel / 5 != StaticVariables.selectedThemeNumber)
+        {
+            StaticVariables.selectedLevel = Mathf.Min(StaticVariables.unlockedLevels - 1, StaticVariables.selectedThemeNumber * 5 + 4);
         }
         int _startCount = StaticVariables.selectedLevel;
 

@@ -106,6 +106,7 @@ namespace UnityEngine
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
         public static float Abs(float f) => Math.Abs(f);
         public static float Sign(float f) => f >= 0 ? 1 : -1;
+        public static int Min(int a, int b) => Math.Min(a, b);
     }
 
     public static class Random

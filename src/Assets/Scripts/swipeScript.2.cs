@@ -113,6 +113,7 @@ public class SwipeScript : MonoBehaviour
 									}
 								}
 							}
+							isSwipe = false;
 						}
 						break;
 					case TouchPhase.Ended:
