@@ -541,10 +541,8 @@ public class MenuManager : MonoBehaviour
         {
             StaticVariables.selectedLevel = Mathf.Min(StaticVariables.unlockedLevels - 1, StaticVariables.selectedThemeNumber * 5 + 4);
         }
-        int _startCount = StaticVariables.selectedLevel;
-
-        Debug.Log("CameInside" + _startCount);
-        levelNo.text = string.Empty + (_startCount + 1).ToString();
+        Debug.Log("CameInside" + StaticVariables.selectedLevel);
+        levelNo.text = (StaticVariables.selectedLevel + 1).ToString();
         int starCount = int.Parse(StaticVariables.unlockedStars[StaticVariables.selectedLevel].ToString());
         for (int i = 0; i < starCount; i++)
         {
@@ -556,10 +554,10 @@ public class MenuManager : MonoBehaviour
     }
     void SetTextsForLevels(int number)
     {
-        _levelInfoTexts[0].text = string.Empty + _menuUnlock.levels[number].target;
-        _levelInfoTexts[1].text = string.Empty + _menuUnlock.levels[number].time;
-        _levelInfoTexts[2].text = string.Empty + _menuUnlock.levels[number].hits;
-        _levelInfoTexts[3].text = string.Empty + _menuUnlock.levels[number].reward;
+        _levelInfoTexts[0].text = _menuUnlock.levels[number].target.ToString();
+        _levelInfoTexts[1].text = _menuUnlock.levels[number].time.ToString();
+        _levelInfoTexts[2].text = _menuUnlock.levels[number].hits.ToString();
+        _levelInfoTexts[3].text = _menuUnlock.levels[number].reward.ToString();
         _levelInfoTexts[0].transform.parent.gameObject.transform.localScale = Vector3.one;
         levelInfoPlay.gameObject.transform.localScale = Vector3.one;
     }
@@ -573,25 +571,23 @@ public class MenuManager : MonoBehaviour
     {
         if (StaticVariables.selectedLevel + 1 < StaticVariables.unlockedLevels)
         {
-            int _nextLevelNo = StaticVariables.selectedLevel + 1;
-            SetLevelDetails(_nextLevelNo);
+            SetLevelDetails(StaticVariables.selectedLevel + 1);
         }
     }
     public void OnLevelPrevButton()
     {
         if (StaticVariables.selectedLevel > 0)
         {
-            int _nextLevelNo = StaticVariables.selectedLevel - 1;
-            SetLevelDetails(_nextLevelNo);
+            SetLevelDetails(StaticVariables.selectedLevel - 1);
         }
     }
     void SetLevelDetails(int number)
     {
-        for (int i = 0; i < (20); i++)
+        for (int i = 0; i < 20; i++)
         {
             if (i == number)
             {
-                levelNo.text = string.Empty + (i + 1).ToString();
+                levelNo.text = (i + 1).ToString();
                 StaticVariables.selectedLevel = number;
                 levelNo.transform.parent.gameObject.transform.localScale = Vector3.one;
                 int starCount = int.Parse(StaticVariables.unlockedStars[number].ToString());

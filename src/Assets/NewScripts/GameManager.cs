@@ -113,10 +113,10 @@ public class GameManager : MonoBehaviour {
 			print ("Best : " + PlayerPrefs.GetInt (playerprefsStrings.BestScore.ToString ()));
 		}
 		readTime = false;
-		_uiManager.levelCompHits.text = string.Empty + currentHits.ToString ();
-		_uiManager.levelCompreward.text = string.Empty + reward.ToString ();
-		_uiManager.levlCompTime.text = string.Empty + ((int)gameTime).ToString ();
-		_uiManager.levlCompTarget.text = string.Empty + targetCount.ToString ();
+		_uiManager.levelCompHits.text = currentHits.ToString ();
+		_uiManager.levelCompreward.text = reward.ToString ();
+		_uiManager.levlCompTime.text = ((int)gameTime).ToString ();
+		_uiManager.levlCompTarget.text = targetCount.ToString ();
 		_uiManager.totalScoreVal.text = score.ToString ();
 		Time.timeScale = 1;
 		Invoke ("OnDelayComplete", 1.5f);
@@ -257,7 +257,7 @@ public class GameManager : MonoBehaviour {
 		}
 
 		if (currentHits !=0) {
-			val = (float)currentHits / (float)targetHits;
+			val = (float)currentHits / targetHits;
 			if (val > 0.2f) {
 				if (!_uiManager.stars [0].enabled) {
 					_uiManager.stars [0].enabled = true;

@@ -22,8 +22,7 @@ public class LevelsManager : MonoBehaviour
 
 	void Awake()
 	{
-		int CurrentPlayertemp = PlayerPrefs.GetInt("CurrentPlayer");
-		currentplayer[CurrentPlayertemp].SetActive(true);
+		currentplayer[PlayerPrefs.GetInt("CurrentPlayer")].SetActive(true);
 		After();
 	}
 
@@ -74,7 +73,7 @@ public class LevelsManager : MonoBehaviour
         {
             for (int k = 0; k < ec.Count; k++)
             {
-                if (ec[k].GetComponent<EnemyCreator>()._type == enemyType._enemy1)
+                if (ec[k]._type == enemyType._enemy1)
                 {
                     ec[k].gameObject.SetActive(false);
                 }
@@ -88,7 +87,7 @@ public class LevelsManager : MonoBehaviour
         {
             for (int k = 0; k < ec.Count; k++)
             {
-                if (ec[k].GetComponent<EnemyCreator>()._type == enemyType._enemy2)
+                if (ec[k]._type == enemyType._enemy2)
                 {
                     ec[k].gameObject.SetActive(false);
                 }
@@ -102,7 +101,7 @@ public class LevelsManager : MonoBehaviour
         {
             for (int k = 0; k < ec.Count; k++)
             {
-                if (ec[k].GetComponent<EnemyCreator>()._type == enemyType._enemy3)
+                if (ec[k]._type == enemyType._enemy3)
                 {
                     ec[k].gameObject.SetActive(false);
                 }
@@ -116,7 +115,7 @@ public class LevelsManager : MonoBehaviour
         {
             for (int k = 0; k < ec.Count; k++)
             {
-                if (ec[k].GetComponent<EnemyCreator>()._type == enemyType._enemy4)
+                if (ec[k]._type == enemyType._enemy4)
                 {
                     ec[k].gameObject.SetActive(false);
                 }
@@ -130,7 +129,7 @@ public class LevelsManager : MonoBehaviour
         {
             for (int k = 0; k < ec.Count; k++)
             {
-                if (ec[k].GetComponent<EnemyCreator>()._type == enemyType._enemy5)
+                if (ec[k]._type == enemyType._enemy5)
                 {
                     ec[k].gameObject.SetActive(false);
                 }
@@ -144,7 +143,7 @@ public class LevelsManager : MonoBehaviour
         {
             for (int k = 0; k < ec.Count; k++)
             {
-                if (ec[k].GetComponent<EnemyCreator>()._type == enemyType._enemy6)
+                if (ec[k]._type == enemyType._enemy6)
                 {
                     ec[k].gameObject.SetActive(false);
                 }
@@ -158,7 +157,7 @@ public class LevelsManager : MonoBehaviour
         {
             for (int k = 0; k < ec.Count; k++)
             {
-                if (ec[k].GetComponent<EnemyCreator>()._type == enemyType._enemy7)
+                if (ec[k]._type == enemyType._enemy7)
                 {
                     ec[k].gameObject.SetActive(false);
                 }

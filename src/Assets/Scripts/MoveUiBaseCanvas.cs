@@ -115,7 +115,7 @@ public class MoveUiBaseCanvas : MonoBehaviour {
         {
             _thisTrans.localScale = Vector3.zero;
         }
-        ((RectTransform)_thisTrans).anchoredPosition = temp; 
+        _thisTrans.anchoredPosition = temp; 
 		if (directPlay) {
 			Call();
 		}

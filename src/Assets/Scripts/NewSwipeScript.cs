@@ -38,7 +38,7 @@ public class NewSwipeScript : MonoBehaviour
 				_secondPressPos = new Vector2(t.position.x, t.position.y);
 
 				//create the swipes vector (direction)
-				_currentswipes = new Vector3(_secondPressPos.x - _firstPressPos.x, _secondPressPos.y - _firstPressPos.y);
+				_currentswipes = new Vector2(_secondPressPos.x - _firstPressPos.x, _secondPressPos.y - _firstPressPos.y);
 
 				if (_currentswipes.magnitude < MinswipesLength)
 				{
@@ -78,26 +78,20 @@ public class NewSwipeScript : MonoBehaviour
 				//swipe down
 				else if (Vector2.Dot(_currentswipes, GetCardinalDirections.Down) > 0.25f)
 				{
-					{
-						swipesDirection = swipes.down;
-						CharacterControl._instance.TakeInputSwipe(swipesDirection);
-					}
+					swipesDirection = swipes.down;
+					CharacterControl._instance.TakeInputSwipe(swipesDirection);
 				}
 				//swipe left
 				else if (Vector2.Dot(_currentswipes, GetCardinalDirections.Left) > 0.25f)
 				{
-					{
-						swipesDirection = swipes.left;
-						CharacterControl._instance.TakeInputSwipe(swipesDirection);
-					}
+					swipesDirection = swipes.left;
+					CharacterControl._instance.TakeInputSwipe(swipesDirection);
 				}
 				//swipe right
 				else if (Vector2.Dot(_currentswipes, GetCardinalDirections.Right) > 0.25f)
 				{
-					{
-						swipesDirection = swipes.right;
-						CharacterControl._instance.TakeInputSwipe(swipesDirection);
-					}
+					swipesDirection = swipes.right;
+					CharacterControl._instance.TakeInputSwipe(swipesDirection);
 				}
 
 			}

@@ -56,14 +56,14 @@ public class HandCollider : MonoBehaviour
 
                         if (!specialHit)
                         {
-                            GameObject hit = Instantiate(GameManager._instance._hitParticle1, pos, Quaternion.identity) as GameObject;
+                            Instantiate(GameManager._instance._hitParticle1, pos, Quaternion.identity);
                         }
                         else
                         {
-                            GameObject hit = Instantiate(GameManager._instance._specialHitEffect, pos, Quaternion.identity) as GameObject;
+                            Instantiate(GameManager._instance._specialHitEffect, pos, Quaternion.identity);
                             specialHit = false;
                         }
-                        GameObject scorePoints = Instantiate(GameManager._instance.scorePopUpeffect, pos, Quaternion.identity) as GameObject;
+                        Instantiate(GameManager._instance.scorePopUpeffect, pos, Quaternion.identity);
                         GameManager._instance.currentHits++;
                         GameManager._instance.IncreaseScore(leg);
 
@@ -83,7 +83,7 @@ public class HandCollider : MonoBehaviour
                         {
                             gotHit = true;
                             Invoke("After", 0.8f);
-                            GameObject hit = Instantiate(GameManager._instance._hitParticle1, transform.position, Quaternion.identity) as GameObject;
+                            Instantiate(GameManager._instance._hitParticle1, transform.position, Quaternion.identity);
 
                         }
 
@@ -92,7 +92,7 @@ public class HandCollider : MonoBehaviour
                             AudioManager._instance._camAudio.PlayOneShot(AudioManager._instance.gotHit);
                             gotHit = true;
                             Invoke("After", 0.8f);
-                            GameObject hit = Instantiate(GameManager._instance._hitParticle, transform.position, Quaternion.identity) as GameObject;
+                            Instantiate(GameManager._instance._hitParticle, transform.position, Quaternion.identity);
                             _enemyChar.GiveHit();
                         }
                     }
