@@ -30,13 +30,13 @@ public class EnemyCreator : MonoBehaviour {
 			}
 		}
 		EnemyCharacter enemy = _ob.GetComponent<EnemyCharacter> ();
-		EnemyManager.demoCount += 0.5f;
+		EnemyManager.extraDistance += 0.5f;
 		enemy.strength = hitPower;
 		enemy.canMoveBackFor = canGoBackFor;
 		enemy._type = _type;
 		enemy.selectedTextureType = selectedTexture;
 		enemy.player = CharacterControl._instance.transform;
-		enemy.distance = 6 + EnemyManager.demoCount;
+		enemy.distance = 6 + EnemyManager.extraDistance;
 		enemy.waitTime = waitTime;
 		enemy.selectedWeapon = selectedWeapon;
 	}

@@ -9,7 +9,7 @@ public class EnemyManager : MonoBehaviour {
 	public EnemyCharacter selectedEnemy;//current hitting enemy
 	public static EnemyManager _instance;
 	public GameObject[] _enemisPrefab;
-	public static float demoCount;
+	public static float extraDistance;
 	void OnEnable()
 	{
 		if (_instance == null) {
@@ -37,7 +37,7 @@ public class EnemyManager : MonoBehaviour {
 	}
 	void After()
 	{
-		demoCount = 0;
+		extraDistance = 0;
 		if (_enemies.Count == 0) {
 			return;
 		}

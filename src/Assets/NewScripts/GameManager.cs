@@ -26,7 +26,7 @@ public class GameManager : MonoBehaviour {
 	public int targetTime;
 	public int currentStrength;
 	public int currentShield;
-	private float val;
+	private float hitsRatio;
 
 	private float gameTime;
 	private float startTimeofGame;
@@ -78,7 +78,7 @@ public class GameManager : MonoBehaviour {
 		currentStrength = StaticVariables.currentglouse + StaticVariables.currentPower / 2;
 		currentShield = StaticVariables.currentJacket;
 		gotStars = 0;
-		val = 0;
+		hitsRatio = 0;
 		print ("InGame ad.......");
 
 	}
@@ -140,11 +140,11 @@ public class GameManager : MonoBehaviour {
 
 		PlayerPrefs.SetInt (playerprefsStrings.unlockedLevls.ToString (), StaticVariables.unlockedLevels);
 
-		int currentSar = int.Parse (StaticVariables.unlockedStars [StaticVariables.selectedLevel].ToString ());
-		if (currentSar < gotStars) {
+		int currentStars = int.Parse (StaticVariables.unlockedStars [StaticVariables.selectedLevel].ToString ());
+		if (currentStars < gotStars) {
 			char[] data = StaticVariables.unlockedStars.ToCharArray ();
-			char[] newSar = gotStars.ToString ().ToCharArray ();
-			data [StaticVariables.selectedLevel] = newSar [0];
+			char[] newStars = gotStars.ToString ().ToCharArray ();
+			data [StaticVariables.selectedLevel] = newStars [0];
 			StaticVariables.unlockedStars = new string (data);
 			PlayerPrefs.SetString (playerprefsStrings.unlockedStars.ToString (), StaticVariables.unlockedStars);
 		}
@@ -257,17 +257,17 @@ public class GameManager : MonoBehaviour {
 		}
 
 		if (currentHits !=0) {
-			val = (float)currentHits / targetHits;
-			if (val > 0.2f) {
+			hitsRatio = (float)currentHits / targetHits;
+			if (hitsRatio > 0.2f) {
 				if (!_uiManager.stars [0].enabled) {
 					_uiManager.stars [0].enabled = true;
 				} 
-				if (val > 0.6f) {
+				if (hitsRatio > 0.6f) {
 					if (!_uiManager.stars [1].enabled) {
 						_uiManager.stars [1].enabled = true;
 					}
 				}
-				if (val > 0.8f) {
+				if (hitsRatio > 0.8f) {
 					if (!_uiManager.stars [2].enabled) {
 						_uiManager.stars [2].enabled = true;
 					}

@@ -42,8 +42,8 @@ public class ButtonMovement : MonoBehaviour {
 		}
 		_thisRECT.anchoredPosition = _tempos;
 
-		Vector2 _PPOs = _thisRECT.pivot;
-		if(_PPOs.x == 1.0f)
+		Vector2 _pivot = _thisRECT.pivot;
+		if(_pivot.x == 1.0f)
 		{
 			xval = Screen.width / 2;
 		}
@@ -51,7 +51,7 @@ public class ButtonMovement : MonoBehaviour {
 		{
 			xval = _thisRECT.anchoredPosition.x;
 		}
-		if(_PPOs.y == 1.0f)
+		if(_pivot.y == 1.0f)
 		{
 			yval = (Screen.height / 2);
 		}

@@ -18,7 +18,7 @@ public class LevelsManager : MonoBehaviour
 	public List<EnemyCreator> ec = new List<EnemyCreator>();
 
 
-	int c = 0;
+	int levelIndex = 0;
 
 	void Awake()
 	{
@@ -48,8 +48,8 @@ public class LevelsManager : MonoBehaviour
 
 		if(StaticVariables.tutoShown == "false")
 		{
-            c = StaticVariables.selectedLevel % 5;
-            levls[c].SetActive(true);
+            levelIndex = StaticVariables.selectedLevel % 5;
+            levls[levelIndex].SetActive(true);
 		}
 		if(StaticVariables.tutoShown == "false")
 		{
@@ -59,14 +59,14 @@ public class LevelsManager : MonoBehaviour
 
 	void After()
     {
-		c = StaticVariables.selectedLevel % 5;
-        levls[c].SetActive(true);
+		levelIndex = StaticVariables.selectedLevel % 5;
+        levls[levelIndex].SetActive(true);
 
 
 
-        for(int i=0;i<levls[c].transform.childCount;i++)
+        for(int i=0;i<levls[levelIndex].transform.childCount;i++)
         {
-            ec.Add(levls[c].transform.GetChild(i).GetComponent<EnemyCreator>());
+            ec.Add(levls[levelIndex].transform.GetChild(i).GetComponent<EnemyCreator>());
         }
 
         if (PlayerPrefs.GetInt("CurrentPlayer") == 1)

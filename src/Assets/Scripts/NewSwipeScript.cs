@@ -9,9 +9,9 @@ public class NewSwipeScript : MonoBehaviour
 
 	Vector2 _firstPressPos;
 	Vector2 _secondPressPos;
-	Vector2 _currentswipes;
+	Vector2 _currentSwipe;
 
-	public static swipes swipesDirection;
+	public static swipes swipeDirection;
 	#endregion
 	void Update()
 	{
@@ -37,61 +37,61 @@ public class NewSwipeScript : MonoBehaviour
 				//wesave the end position
 				_secondPressPos = new Vector2(t.position.x, t.position.y);
 
-				//create the swipes vector (direction)
-				_currentswipes = new Vector2(_secondPressPos.x - _firstPressPos.x, _secondPressPos.y - _firstPressPos.y);
+				//create the swipe vector (direction)
+				_currentSwipe = new Vector2(_secondPressPos.x - _firstPressPos.x, _secondPressPos.y - _firstPressPos.y);
 
-				if (_currentswipes.magnitude < MinswipesLength)
+				if (_currentSwipe.magnitude < MinswipesLength)
 				{
 					if (t.position.x > Screen.width / 2)
-						swipesDirection = swipes.tapRight;
+						swipeDirection = swipes.tapRight;
 					else
-						swipesDirection = swipes.tapLeft;
-					CharacterControl._instance.TakeInputSwipe(swipesDirection);
+						swipeDirection = swipes.tapLeft;
+					CharacterControl._instance.TakeInputSwipe(swipeDirection);
 
 					return;
 				}
 
 
 				//normalize the 2d vector
-				_currentswipes.Normalize();
+				_currentSwipe.Normalize();
 
 				//swipe upwards
-				if (Vector2.Dot(_currentswipes, GetCardinalDirections.Up) > 0.5f)
+				if (Vector2.Dot(_currentSwipe, GetCardinalDirections.Up) > 0.5f)
 				{
-					if(_currentswipes.x > 0.5)
+					if(_currentSwipe.x > 0.5)
 					{
 						CharacterControl._instance.upAlso = true;
-						swipesDirection = swipes.right;
+						swipeDirection = swipes.right;
 					}
-					else if(_currentswipes.x < -0.5)
+					else if(_currentSwipe.x < -0.5)
 					{
 						CharacterControl._instance.upAlso = true;
-						swipesDirection = swipes.left;
+						swipeDirection = swipes.left;
 					}
 					else
 					{
-						swipesDirection = swipes.up;
+						swipeDirection = swipes.up;
 					}
-					CharacterControl._instance.TakeInputSwipe(swipesDirection);
+					CharacterControl._instance.TakeInputSwipe(swipeDirection);
 
 				}
 				//swipe down
-				else if (Vector2.Dot(_currentswipes, GetCardinalDirections.Down) > 0.25f)
+				else if (Vector2.Dot(_currentSwipe, GetCardinalDirections.Down) > 0.25f)
 				{
-					swipesDirection = swipes.down;
-					CharacterControl._instance.TakeInputSwipe(swipesDirection);
+					swipeDirection = swipes.down;
+					CharacterControl._instance.TakeInputSwipe(swipeDirection);
 				}
 				//swipe left
-				else if (Vector2.Dot(_currentswipes, GetCardinalDirections.Left) > 0.25f)
+				else if (Vector2.Dot(_currentSwipe, GetCardinalDirections.Left) > 0.25f)
 				{
-					swipesDirection = swipes.left;
-					CharacterControl._instance.TakeInputSwipe(swipesDirection);
+					swipeDirection = swipes.left;
+					CharacterControl._instance.TakeInputSwipe(swipeDirection);
 				}
 				//swipe right
-				else if (Vector2.Dot(_currentswipes, GetCardinalDirections.Right) > 0.25f)
+				else if (Vector2.Dot(_currentSwipe, GetCardinalDirections.Right) > 0.25f)
 				{
-					swipesDirection = swipes.right;
-					CharacterControl._instance.TakeInputSwipe(swipesDirection);
+					swipeDirection = swipes.right;
+					CharacterControl._instance.TakeInputSwipe(swipeDirection);
 				}
 
 			}

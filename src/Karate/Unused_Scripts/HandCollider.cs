@@ -4,7 +4,7 @@ public class HandCollider : MonoBehaviour
 {
     public bool enemy;
     public bool leg;
-    CharacterControl _instance;
+    CharacterControl _playerChar;
     public EnemyCharacter _enemyChar;
     bool gotHit;
     public static bool specialHit;
@@ -12,7 +12,7 @@ public class HandCollider : MonoBehaviour
     {
         if (!enemy)
         {
-            _instance = transform.GetComponentInParent<CharacterControl>();
+            _playerChar = transform.GetComponentInParent<CharacterControl>();
         }
         else
         {
@@ -67,7 +67,7 @@ public class HandCollider : MonoBehaviour
                         GameManager._instance.currentHits++;
                         GameManager._instance.IncreaseScore(leg);
 
-                        _obj.GetComponent<EnemyCharacter>().GotHit(_instance.selectedKick, _instance.damage);
+                        _obj.GetComponent<EnemyCharacter>().GotHit(_playerChar.selectedKick, _playerChar.damage);
                     }
                 }
             }
@@ -105,11 +105,11 @@ public class HandCollider : MonoBehaviour
             {
                 if (_obj.name.Contains("Player"))
                 {
-                    _instance.GotHitMultiPlayer(true);
+                    _playerChar.GotHitMultiPlayer(true);
                 }
                 else
                 {
-                    _instance.GotHitMultiPlayer(false);
+                    _playerChar.GotHitMultiPlayer(false);
                 }
             }
 
