@@ -3,7 +3,7 @@ using UnityEngine;
 public class ForMenuAnimations : MonoBehaviour {
 
 	public static int UpgradePageCount = 0;
-	public static int UpgradePageCountUlAllL = 0;
+	public static int UnlockAllPageCount = 0;
 	public GameObject UpgaradePopUp;
 	public Pages _page;
 
@@ -117,10 +117,10 @@ public class ForMenuAnimations : MonoBehaviour {
 
 	private void OnThemeSelctionCall()
 	{
-		UpgradePageCountUlAllL++;
-		if (UpgradePageCountUlAllL == 5)
+		UnlockAllPageCount++;
+		if (UnlockAllPageCount == 5)
         {
-			UpgradePageCountUlAllL = 0;
+			UnlockAllPageCount = 0;
         }
 		MenuManager._instance._currentPage = Pages.ThemeSelection;
 

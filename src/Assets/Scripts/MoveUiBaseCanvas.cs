@@ -15,7 +15,7 @@ public class MoveUiBaseCanvas : MonoBehaviour {
 	bool xDir,yDir;
 	bool leftAnchor,rightAnchor,upAnchor,downAnchor;
 	RectTransform _thisTrans;
-	float yDividedValue,xDividedValue;
+	float parentHeight,parentWidth;
 	RectTransform _parent;
 	Vector3 temp;
 
@@ -29,11 +29,11 @@ public class MoveUiBaseCanvas : MonoBehaviour {
 		}
 		_thisTrans = gameObject.GetComponent<RectTransform> ();
 
-        yDividedValue = _parent.rect.height;
-        xDividedValue = _parent.rect.width;
-        xDividedValue = xDividedValue == 0 ? 1280 : xDividedValue;
-        yDividedValue = yDividedValue == 0 ? 800 : yDividedValue;
-        Debug.Log(xDividedValue);
+        parentHeight = _parent.rect.height;
+        parentWidth = _parent.rect.width;
+        parentWidth = parentWidth == 0 ? 1280 : parentWidth;
+        parentHeight = parentHeight == 0 ? 800 : parentHeight;
+        Debug.Log(parentWidth);
         time = time == 0 ? 1 : time;
 		if (effect == EffectType.left || effect == EffectType.right)
         {
@@ -74,22 +74,22 @@ public class MoveUiBaseCanvas : MonoBehaviour {
 			upAnchor = true;
         }
 		if (leftAnchor) {
-			_valX = temp.x-(xDividedValue/2);
-			_revValX = temp.x+(xDividedValue/2);
+			_valX = temp.x-(parentWidth/2);
+			_revValX = temp.x+(parentWidth/2);
 
         }
 		if(rightAnchor)
         {
-			_valX = (xDividedValue/2)- temp.x;
-			_revValX = (xDividedValue/2)+ temp.x;
+			_valX = (parentWidth/2)- temp.x;
+			_revValX = (parentWidth/2)+ temp.x;
         }
 		if (downAnchor) {
-			_valY = temp.y - (yDividedValue/2);
-			_revValY = temp.y + (yDividedValue/2);
+			_valY = temp.y - (parentHeight/2);
+			_revValY = temp.y + (parentHeight/2);
 		}
 		if (upAnchor) {
-			_valY = temp.y + (yDividedValue/2);
-			_revValY = temp.y - (yDividedValue/2);
+			_valY = temp.y + (parentHeight/2);
+			_revValY = temp.y - (parentHeight/2);
 		}
 		if (effect == EffectType.left) {
 			temp.x = temp.x - addValue; 
