@@ -13,6 +13,8 @@ namespace UnityEngine
         public static Vector2 right => new Vector2(1, 0);
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
 
+        public Vector2 normalized { get { Vector2 v = this; v.Normalize(); return v; } }
+
         public void Normalize()
         {
             float m = magnitude;

@@ -103,6 +103,7 @@ public class GameManager : MonoBehaviour {
 		} else {
 			camPos.z = 29f;
 		}
+		CameraEffect._instance.target.transform.localPosition = camPos;
 		_state = gameState.levelCompleted;
 		_uiManager.playAreaUi.SetActive (false);
 		int score = PlayerPrefs.GetInt (playerprefsStrings.totalScore.ToString ());

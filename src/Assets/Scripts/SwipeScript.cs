@@ -65,7 +65,7 @@ public class SwipeScript : MonoBehaviour
 							{
 								if (swipeType.x > 0.0f)
 								{
-									if (swipeType.y > 0.0f)
+									if (direction.normalized.y > 0.5f)
 									{
 										CharacterControl._instance.upAlso = true;
 									}
@@ -73,7 +73,7 @@ public class SwipeScript : MonoBehaviour
 								}
 								else
 								{
-									if (swipeType.y > 0.0f)
+									if (direction.normalized.y > 0.5f)
 									{
 										CharacterControl._instance.upAlso = true;
 									}

@@ -148,6 +148,7 @@ public class TutoEnemyCharacter : MonoBehaviour
     {
         if (gotHit)
             return;
+        gotHit = true;
         currentTime = Time.time;
         healthVal -= damage;
 
