@@ -37,7 +37,7 @@ public class FightingFacts : MonoBehaviour
 	}
 	void OnEnable ()
 	{
-		ShareReward = Rewards [Random.Range (0, Rewards.Length - 1)];
+		ShareReward = Rewards [Random.Range (0, Rewards.Length)];
 		RewarsText.text = "Share and Get        " + ShareReward + "!";
 		RewardCollectText.text = "Collect the Reward of\n" + ShareReward;
 		MyFact.text = Facts [Random.Range (0, Facts.Length)];

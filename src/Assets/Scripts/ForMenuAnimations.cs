@@ -99,7 +99,7 @@ public class ForMenuAnimations : MonoBehaviour {
 		MenuManager._instance._currentPage = Pages.Upgrades;
 		
 		UpgradePageCount++;
-		if (UpgradePageCount == 5 && StaticVariables.unlockedLevels >= 3)
+		if (UpgradePageCount >= 5 && StaticVariables.unlockedLevels >= 3)
 		{
 			UpgaradePopUp.gameObject.SetActive(true);
 			UpgradePageCount = 0;

@@ -34,7 +34,7 @@ public class LevelProgress : MonoBehaviour {
 		{
 			if (async.progress >= 0.8f)
 			{
-				ProgressBar.fillAmount = async.progress*10;
+				ProgressBar.fillAmount = async.progress/0.9f;
 			}
 			else
 			{
