@@ -176,6 +176,8 @@ namespace UnityEngine
 
         public Vector3 eulerAngles { set => rotation = Quaternion.Euler(value); }
         public Vector3 up => rotation * Vector3.up;
+        public Vector3 right => rotation * Vector3.right;
+        public Vector3 forward => rotation * Vector3.forward;
         public Transform root => _parent == null ? this : _parent.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];

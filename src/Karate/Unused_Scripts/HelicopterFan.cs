@@ -17,7 +17,7 @@ public class HelicopterFan : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        transform.RotateAround(transform.position, transform.up, Time.deltaTime * speed);
+        transform.RotateAround(transform.position, x ? transform.right : z ? transform.forward : transform.up, Time.deltaTime * speed);
 
     }
 }
