@@ -61,7 +61,7 @@ public static class Host
         {
             Debug.LogException(e.InnerException);
         }
-        catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException)
+        catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException)
         {
             Console.WriteLine("can't read " + arg + " as " + m.GetParameters()[0].ParameterType.Name);
         }
